@@ -14,7 +14,7 @@ public class TriggerStartGameForBoss : MonoBehaviour
 
     void Awake()
     {
-        // These are the turn angles for the side buttons. Up and Down share the same values. Any
+        // These are the turn angles for the side buttons, left and right from each heading. Any
         // other string leaves both at 0.
         if(NapravlenieString == "Up")
         {
@@ -28,8 +28,8 @@ public class TriggerStartGameForBoss : MonoBehaviour
         }
         else if(NapravlenieString == "Down")
         {
-            LeftSideButton = 90;
-            RightSideButton = 270;
+            LeftSideButton = 270;
+            RightSideButton = 90;
         }
         else if(NapravlenieString == "Right")
         {
