@@ -190,6 +190,8 @@ public class BossTests
         L.BossScr.UsedShagBoss = 2;
         L.BossScr.UsedTimeFire = 0;
         Until(() => L.BossScr.UsedTimeFire > 50, 3);
+        L.BossScr.DobDamage();
+        Assert.True(L.BossScr.UsedTimeFire > 50, "a hit in phase 2 leaves the fire timer alone");
         Assert.Equal(5, Stones().Count(s => !s.GetComponent<DamageEnemy>().OnlyBoss));
         float Wait = Until(() => GameObject.FindGameObjectWithTag("Laser"), 7);
         Assert.InRange(Wait, 5.9f, 6.1f);
