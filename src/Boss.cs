@@ -372,7 +372,7 @@ public class Boss : MonoBehaviour
             }
 
 
-            // The slowdown term rises near the player and the boost term rises far from it. Both
+            // The boost term rises near the player and the slowdown term rises far from it. Both
             // change at 15 per second within their clamps. The gap between the two thresholds,
             // MaxDistance/30, keeps them from reacting to the same point.
             if(BossTr.position.y - PlayerTr.position.y < MaxDistanceOtdalenija - MaxDistanceOtdalenija/30 ) 
