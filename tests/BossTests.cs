@@ -10,14 +10,18 @@ public class BossTests
 {
     static GameObject[] Stones() { return GameObject.FindGameObjectsWithTag("EnemyStone"); }
     static GameObject RevertStone() { return Stones().FirstOrDefault(s => s.GetComponent<DamageEnemy>().OnlyBoss); }
-    static bool Offered(Level L) { return L.PC.AnimButStoneRevert.GetCurrentAnimatorStateInfo(0).IsName("Dob"); }
+    static bool Offered(Level L) { return Is(L.PC.AnimButStoneRevert, "Dob"); }
     static void Grown(Level L) { Until(() => !L.BossScr.UvelSize && L.BossScr.Active, 6); }
-    static void Win(Level L)
+    static void LastHit(Level L)
     {
         Grown(L);
         L.BossScr.HelthBoss = 8;
         L.BossScr.UsedShagBoss = 2;
         L.BossScr.DobDamage();
+    }
+    static void Win(Level L)
+    {
+        LastHit(L);
         Run(14.1f);
     }
 
@@ -238,10 +242,7 @@ public class BossTests
         Level L = Fresh();
         PlayerPrefs.SetInt("LevelInProcess", 4);
         UM_GameService.SignInClient.PlayerInfo.State = UM_PlayerState.SignedIn;
-        Grown(L);
-        L.BossScr.HelthBoss = 8;
-        L.BossScr.UsedShagBoss = 2;
-        L.BossScr.DobDamage();
+        LastHit(L);
         Run(0.02f);
         Assert.False(L.BossScr.Active);
         Assert.All(L.BossScr.DamageEffectGoTwo, e => Assert.True(e.activeSelf));
