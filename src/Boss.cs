@@ -275,9 +275,9 @@ public class Boss : MonoBehaviour
                 if(UsedTimeFire <= 0)
                 {
                     // Every ChastotaVystrelaColor-th volley is a single revert stone in place of
-                    // the normal volley. Phase 2 mixes revert stones into the volley instead and
-                    // only resets the counter here.
-                    if(NumberFire % ChastotaVystrelaColor == 0)
+                    // the normal volley. Phase 2 always fires the volley and mixes the revert stone
+                    // into it instead.
+                    if(NumberFire % ChastotaVystrelaColor == 0 && UsedShagBoss != 2)
                     {
                         if(UsedShagBoss != 2)RespawnRevertStone();
                         else

@@ -219,6 +219,20 @@ public class BossTests
     }
 
     [Fact]
+    public void PhaseTwoMixesTheRevertStoneIntoTheVolleyAlsoWhenEveryVolleyHasOne()
+    {
+        Level L = Fresh();
+        Grown(L);
+        L.BossScr.UsedShagBoss = 2;
+        L.BossScr.ChastotaVystrelaColor = 1;
+        UnityEngine.Random.InitState(1);
+        L.BossScr.UsedTimeFire = 0;
+        Until(() => L.BossScr.UsedTimeFire > 50, 3);
+        Assert.NotNull(RevertStone());
+        Assert.Equal(4, Stones().Count(s => !s.GetComponent<DamageEnemy>().OnlyBoss));
+    }
+
+    [Fact]
     public void CleanUpRemovesWhatPassesBehindThePlayer()
     {
         Level L = Fresh();
