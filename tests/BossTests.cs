@@ -19,6 +19,13 @@ public class BossTests
         L.BossScr.UsedShagBoss = 2;
         L.BossScr.DobDamage();
     }
+    static void PhaseTwoVolley(Level L)
+    {
+        Grown(L);
+        L.BossScr.UsedShagBoss = 2;
+        L.BossScr.UsedTimeFire = 0;
+        Until(() => L.BossScr.UsedTimeFire > 50, 3);
+    }
     static void Win(Level L)
     {
         LastHit(L);
@@ -190,10 +197,7 @@ public class BossTests
     public void PhaseTwoVolleysStartFourLasersAndEveryThirdSequenceFiresAllAtOnce()
     {
         Level L = Fresh();
-        Grown(L);
-        L.BossScr.UsedShagBoss = 2;
-        L.BossScr.UsedTimeFire = 0;
-        Until(() => L.BossScr.UsedTimeFire > 50, 3);
+        PhaseTwoVolley(L);
         L.BossScr.DobDamage();
         Assert.True(L.BossScr.UsedTimeFire > 50, "a hit in phase 2 leaves the fire timer alone");
         Assert.Equal(5, Stones().Count(s => !s.GetComponent<DamageEnemy>().OnlyBoss));
@@ -222,12 +226,9 @@ public class BossTests
     public void PhaseTwoMixesTheRevertStoneIntoTheVolleyAlsoWhenEveryVolleyHasOne()
     {
         Level L = Fresh();
-        Grown(L);
-        L.BossScr.UsedShagBoss = 2;
         L.BossScr.ChastotaVystrelaColor = 1;
         UnityEngine.Random.InitState(1);
-        L.BossScr.UsedTimeFire = 0;
-        Until(() => L.BossScr.UsedTimeFire > 50, 3);
+        PhaseTwoVolley(L);
         Assert.NotNull(RevertStone());
         Assert.Equal(4, Stones().Count(s => !s.GetComponent<DamageEnemy>().OnlyBoss));
     }
