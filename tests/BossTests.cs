@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static Scene;
 
-// Jobs 3 to 11 and 13: the boss fight, played in the start's level.
+// The boss fight, played in the start's level.
 public class BossTests
 {
     static GameObject[] Stones() { return GameObject.FindGameObjectsWithTag("EnemyStone"); }

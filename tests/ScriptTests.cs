@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Scene;
 
-// Jobs 1, 2, 12, 14, 15 and 16.
+// The scripts beside the boss: the road start, the road, the titles, a breaking enemy, auto-destroy and the back key.
 public class ScriptTests
 {
     [Theory]
